@@ -24,9 +24,9 @@ public class Score : MonoBehaviour {
 	{
         m_iAdsDisplayedCount = 0;
 		m_iBet = 5;
-        // The last win is read from the key "LastWon", which this class never writes. New players
+        // The last win is read from LASTWIN_AMNT, which calculateScore writes. New players
         // start with 100 credits.
-        m_iLastWon = PlayerPrefs.GetInt("LastWon", 0);
+        m_iLastWon = PlayerPrefs.GetInt(LASTWIN_AMNT, 0);
 		m_iCredits = PlayerPrefs.GetInt("credits",100);
         m_txtBet.text = "Bet: $" + m_iBet;
         m_txtWon.text = "Won: $" + m_iWon;

@@ -69,6 +69,7 @@ public class UIManager : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("Ads free", 0) == 1)
         {
+            mBtnRemoveAds.gameObject.SetActive(false);
         }
     }
 
