@@ -31,6 +31,9 @@ public class Score : MonoBehaviour {
         m_txtBet.text = "Bet: $" + m_iBet;
         m_txtWon.text = "Won: $" + m_iWon;
         m_txtCredits.text = "Credits: $" + m_iCredits;
+        // The won total that Save keeps is read back after the labels are set, so that the next
+        // win is measured against it and the Won label still starts at $0.
+        m_iWon = PlayerPrefs.GetInt("won", 0);
 	}
 
 	public enum STATISTIC_NUM

@@ -162,11 +162,13 @@ public class GameTests
 		Assert.Equal(new[] { "2", "1", "50%", "1", "1", "$15", "$10", "$5" }, statistics());
 
 		start();
+		play(CardController.PayOut.twoPair);
+		Assert.Equal(new[] { "3", "2", "66%", "1", "1", "$30", "$15", "$15" }, statistics());
 		obj("Reset").SetActive(true);
 		m_Scene.m_Score.resetStatisticsScore(obj("Reset"));
 		Assert.False(obj("Reset").activeSelf);
 		Assert.Equal(new[] { "Won: $15", "Credits: $100" }, new[] { text("Won"), text("Credits") });
-		Assert.Equal(new[] { "2", "1", "50%", "1", "1", "$0", "$0", "$0" }, statistics());
+		Assert.Equal(new[] { "3", "2", "66%", "1", "1", "$0", "$0", "$0" }, statistics());
 
 		obj("Clear").SetActive(true);
 		m_Scene.m_Score.statistics_Clear(obj("Clear"));
