@@ -136,11 +136,10 @@ public class UIManager : MonoBehaviour {
 		// screen must be active when this runs.
 		GameObject old = GameObject.FindGameObjectWithTag(current);
 		
-		GameObject objectToActivate = newscren;		
 		current =newscren.tag;
 		
 		old.SetActive(false);
-		objectToActivate.SetActive(true);
+		newscren.SetActive(true);
 
 		if(current=="ingame")
 		{
