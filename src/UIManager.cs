@@ -55,9 +55,9 @@ public class UIManager : MonoBehaviour {
 
 		// Each child of the camera must carry an AudioSource in SoundEnum order, because PlaySound
 		// uses the enum value as the array index.
-		int i = m_Camera.transform.childCount;
-		soundAudioSouce = new AudioSource[i];
-		for(int j=0;j<i;++j)
+		int iChildCount = m_Camera.transform.childCount;
+		soundAudioSouce = new AudioSource[iChildCount];
+		for(int j=0;j<iChildCount;++j)
 		{
 			soundAudioSouce[j] = m_Camera.transform.GetChild(j).GetComponent<AudioSource>();
 		}
@@ -83,23 +83,23 @@ public class UIManager : MonoBehaviour {
 
 	public void updateInGameImage()
     {
-		int temp = PlayerPrefs.GetInt(Score.UNLOCKED_IMAGES,1);
-        m_txtCurrentLevel.text = "" + temp;
+		int iUnlocked = PlayerPrefs.GetInt(Score.UNLOCKED_IMAGES,1);
+        m_txtCurrentLevel.text = "" + iUnlocked;
         // The level text shows the true unlock count, but the image index stops at 26.
-        if (temp > 26)
+        if (iUnlocked > 26)
         {
-            temp = 26;
+            iUnlocked = 26;
         }
 
-		m_InGameImg.sprite = Resources.Load<Sprite>("images/"+temp+"-and");
+		m_InGameImg.sprite = Resources.Load<Sprite>("images/"+iUnlocked+"-and");
 
 	}
-	public static void PlaySound(SoundEnum m_eSound)
+	public static void PlaySound(SoundEnum eSound)
 	{
 		// soundAudioSouce stays null until Start has run, so any sound asked for before then is
 		// skipped.
 		if(soundAudioSouce != null)
-			soundAudioSouce[((int)m_eSound)].Play();
+			soundAudioSouce[(int)eSound].Play();
 	}
 
 	public void onCardTap()
@@ -118,13 +118,13 @@ public class UIManager : MonoBehaviour {
 
 	public void loadPayoutData()
 	{
-		int m_iIndex = 8;
+		int iIndex = 8;
 		// The order is reversed, so PayOut value i shows in label 8 - i. This needs nine labels
 		// and payout values 0 to 8.
 		for(int i =0 ; i<= 8 ; ++i)
 		{
-			m_txtPayoutScore[m_iIndex].text = "" + PlayerPrefs.GetInt( ((CardController.PayOut)i)+"",0);
-			--m_iIndex;
+			m_txtPayoutScore[iIndex].text = "" + PlayerPrefs.GetInt( ((CardController.PayOut)i)+"",0);
+			--iIndex;
 		}
 
 
